@@ -914,7 +914,7 @@ namespace OrderBll
            if (dsAD.Tables[0].Rows.Count > 0)
            {
                var sqDepart = Department.CreateQuery();
-               sqDepart.AddWhere(Department.Columns.ParDepartid, dsAD.Tables[0].Rows[0][AdminDepartLink.Columns.DeId].ToString());
+               sqDepart.AddWhere(Department.Columns.Departid, dsAD.Tables[0].Rows[0][AdminDepartLink.Columns.DeId].ToString());
                var dsDepart = sqDepart.ExecuteDataSet();
                if (dsDepart.Tables[0].Rows.Count > 0)
                {
