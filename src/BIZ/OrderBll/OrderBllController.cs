@@ -458,10 +458,10 @@ namespace OrderBll
 
        public void AuditOrder(string orderID, string result, string opinion, int adid, string auditType,int rewards,DateTime timeLimit)
        {
-           var ds = OrderDetail.CreateQuery();
-           ds.AddWhere(OrderDetail.Columns.OrderID,orderID);
+           var sqOrder = OrderDetail.CreateQuery();
+           sqOrder.AddWhere(OrderDetail.Columns.OrderID,orderID);
 
-           var dsOrderDetail = ds.ExecuteDataSet();
+           var dsOrderDetail = sqOrder.ExecuteDataSet();
            
            using (TransactionScope ts = new TransactionScope())
            {
@@ -1015,19 +1015,19 @@ namespace OrderBll
            var dsTwo = sqTwo.ExecuteDataSet().Tables[0];
            if (dsOne.Rows.Count > 0 && dsTwo.Rows.Count > 0)
            {
-               var sqUdpateOne = AutoDispatchOrderSetting.CreateQuery();
-               sqUdpateOne.AddWhere(AutoDispatchOrderSetting.Columns.Id, dsOne.Rows[0][AutoDispatchOrderSetting.Columns.Id].ToString());
-               sqUdpateOne.AddUpdateSetting(AutoDispatchOrderSetting.Columns.UserID, dsTwo.Rows[0][AutoDispatchOrderSetting.Columns.UserID].ToString());
-               sqUdpateOne.AddUpdateSetting(AutoDispatchOrderSetting.Columns.Count, dsTwo.Rows[0][AutoDispatchOrderSetting.Columns.Count].ToString());
-               sqUdpateOne.QueryType = QueryType.Update;
-               sqUdpateOne.Execute();
+               var sqUpdateOne = AutoDispatchOrderSetting.CreateQuery();
+               sqUpdateOne.AddWhere(AutoDispatchOrderSetting.Columns.Id, dsOne.Rows[0][AutoDispatchOrderSetting.Columns.Id].ToString());
+               sqUpdateOne.AddUpdateSetting(AutoDispatchOrderSetting.Columns.UserID, dsTwo.Rows[0][AutoDispatchOrderSetting.Columns.UserID].ToString());
+               sqUpdateOne.AddUpdateSetting(AutoDispatchOrderSetting.Columns.Count, dsTwo.Rows[0][AutoDispatchOrderSetting.Columns.Count].ToString());
+               sqUpdateOne.QueryType = QueryType.Update;
+               sqUpdateOne.Execute();
 
-               var sqUdpateTwo = AutoDispatchOrderSetting.CreateQuery();
-               sqUdpateTwo.AddWhere(AutoDispatchOrderSetting.Columns.Id, dsTwo.Rows[0][AutoDispatchOrderSetting.Columns.Id].ToString());
-               sqUdpateTwo.AddUpdateSetting(AutoDispatchOrderSetting.Columns.UserID, dsOne.Rows[0][AutoDispatchOrderSetting.Columns.UserID].ToString());
-               sqUdpateTwo.AddUpdateSetting(AutoDispatchOrderSetting.Columns.Count, dsOne.Rows[0][AutoDispatchOrderSetting.Columns.Count].ToString());
-               sqUdpateTwo.QueryType = QueryType.Update;
-               sqUdpateTwo.Execute();
+               var sqUpdateTwo = AutoDispatchOrderSetting.CreateQuery();
+               sqUpdateTwo.AddWhere(AutoDispatchOrderSetting.Columns.Id, dsTwo.Rows[0][AutoDispatchOrderSetting.Columns.Id].ToString());
+               sqUpdateTwo.AddUpdateSetting(AutoDispatchOrderSetting.Columns.UserID, dsOne.Rows[0][AutoDispatchOrderSetting.Columns.UserID].ToString());
+               sqUpdateTwo.AddUpdateSetting(AutoDispatchOrderSetting.Columns.Count, dsOne.Rows[0][AutoDispatchOrderSetting.Columns.Count].ToString());
+               sqUpdateTwo.QueryType = QueryType.Update;
+               sqUpdateTwo.Execute();
            }
        }
        #endregion
