@@ -360,8 +360,7 @@ namespace OrderBll
            DataTable dtMode = dsOrderModule.Tables[0];
            foreach (DataRow dr in dtMode.Rows)
            {
-               OrderModule om;
-               om = new OrderModule();
+               var om = new OrderModule();
                om.OrderModuleID = dr["OrderModuleID"].ToString();
                om.OrderDetailID = dr["OrderDetailID"].ToString();
                om.ModuleID = dr["ModuleID"].ToString();
@@ -521,8 +520,8 @@ namespace OrderBll
                            }
                            break;
                        case "4"://drafter派人同意
-                           bool flg = (dsOrderDetail.Tables[0].Rows[0][OrderDetail.Columns.DispatchMode].ToString() == "3"
-                               || dsOrderDetail.Tables[0].Rows[0][OrderDetail.Columns.DispatchMode].ToString() == "2") ? true : false;
+                           bool flg = dsOrderDetail.Tables[0].Rows[0][OrderDetail.Columns.DispatchMode].ToString() == "3"
+                               || dsOrderDetail.Tables[0].Rows[0][OrderDetail.Columns.DispatchMode].ToString() == "2";
                            if (flg)
                            {
                                sq.AddUpdateSetting(OrderDetail.Columns.CurrentBarrier, 5);
@@ -1054,7 +1053,7 @@ namespace OrderBll
        public string getDepartName(string Departid)
        {
            string departName = "";
-           DataSet dts = SPs.GetDepartName((int)Convert.ToInt16(Departid)).GetDataSet();
+           DataSet dts = SPs.GetDepartName(Convert.ToInt16(Departid)).GetDataSet();
            if (dts.Tables[0].Rows.Count > 0)
            {
                departName = dts.Tables[0].Rows[0]["Name"].ToString() + "部门";
