@@ -78,7 +78,7 @@ namespace OrderBll
        }
        #endregion
 
-       #region 获得订单下所选功能
+       #region 获得所有功能
        public DataTable GetAllModule()
        {
            var sq = ModuleSetting.CreateQuery();
